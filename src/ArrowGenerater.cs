@@ -15,8 +15,8 @@ public class ArrowGenerater : MonoBehaviour
     void Update()
     {
         // Each arrow needs three values after the four quaternion values, so arrow n exists once
-        // the list holds at least 4 + 3n values; e.g. 10 values make two arrows.
-        while (messageHandler.values.Count >= 4 + 3 * NumOfArrow){
+        // the list holds at least 4 + 3 * (n+1) values; e.g. 10 values make two arrows.
+        while (messageHandler.values.Count >= 4 + 3 * (NumOfArrow+1)){
             GameObject g = Instantiate(prefab);
             // Hue steps by 0.3 per arrow and wraps past 1, so colors repeat roughly every few
             // arrows.
