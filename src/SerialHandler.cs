@@ -18,8 +18,10 @@ public class SerialHandler : MonoBehaviour {
     void Start() {
         ReadStart();
     }
-    void OnDestloy(){
-        ReadEnd();
+    void OnDestroy(){
+        if (isActive){
+            ReadEnd();
+        }
     }
 
     public void SetPort(string portname){
@@ -74,8 +76,10 @@ public class SerialHandler : MonoBehaviour {
 
     public void ReadEnd(){
         isActive = false;
-        // When called from ReadData itself, this joins the current thread.
-        thread.Join();
+        // When called from ReadData itself, the thread is not joined: it ends once this returns.
+        if (thread != Thread.CurrentThread){
+            thread.Join();
+        }
         serial.Close();
         
         thread = null;
