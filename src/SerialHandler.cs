@@ -12,8 +12,8 @@ public class SerialHandler : MonoBehaviour {
     private int bufferSize = 256;
     private byte[] buffer;
     private Thread thread;
-    public bool updated = false;
-    private bool isActive = false;
+    public volatile bool updated = false;
+    private volatile bool isActive = false;
 
     void Start() {
         ReadStart();
