@@ -4,7 +4,7 @@ public class ArrowGenerater : MonoBehaviour
 {
     public GameObject prefab;
     private MessageHandler messageHandler;
-    private int NumOfArrow = 0;
+    public int NumOfArrow = 0;
     // Start is called before the first frame update
     void Start()
     {

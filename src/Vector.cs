@@ -41,9 +41,11 @@ public class Vector : MonoBehaviour
         }
         else{
             noValueCount += 1;
-            // After 60 fixed steps without enough values the whole arrow is removed, letting
-            // ArrowGenerater's count stay above it.
+            // After 60 fixed steps without enough values the whole arrow is removed, and
+            // ArrowGenerater's count drops to it, so it is made again once its values return.
             if (noValueCount > 60){
+                ArrowGenerater generater = messageHandler.GetComponent<ArrowGenerater>();
+                generater.NumOfArrow = System.Math.Min(generater.NumOfArrow, ArrowNumber);
                 Destroy(transform.root.gameObject);
             }
             
