@@ -32,9 +32,9 @@ public class Vector : MonoBehaviour
                 firstSize = dir.magnitude;
                 firstScale = transform.localScale;
             }
-            else{
+            else if (dir.magnitude > 0.0f){
                 // Scale is inversely proportional to length: a vector twice the first length
-                // halves the arrow.
+                // halves the arrow; a zero vector keeps the last scale.
                 transform.localScale = firstScale*firstSize/dir.magnitude;
             }
             noValueCount = 0;
