@@ -19,7 +19,7 @@ public class ValuesIndicate : MonoBehaviour
         for(int i = 0; i < messageHandler.values.Count; i++){
             // A leading space for non-negative values lines up their digits with the minus sign of
             // negatives.
-            str += ((messageHandler.values[i]<0)?"":" ") + (messageHandler.values[i]).ToString() + "\r\n";
+            str += ((messageHandler.values[i]<0)?"":" ") + messageHandler.values[i].ToString() + "\r\n";
         }
         Text.text = str;
     }
